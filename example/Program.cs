@@ -121,6 +121,7 @@ public static class Host {
 		candles.music1 = manager.AddComponent<AudioSource> ();
 		candles.music2 = manager.AddComponent<AudioSource> ();
 		candles.outOfSoul = manager.AddComponent<AudioSource> ();
+		candles.outOfSoul.clip = new AudioClip { length = 1 };
 
 		var player = At ("Player", 0, 0, -21, "Player");
 		player.AddComponent<CharacterController> ();

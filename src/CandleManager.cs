@@ -44,8 +44,8 @@ public class CandleManager : MonoBehaviour {
 
 		// do to 0 -> 1 over max Cooldown seconds
 		if (soulOnCooldown) { 
-			// Plays on every frame the meter is at or below 0.05, not once.
-			if (modeMeter.fillAmount <= .05f) {
+			// Plays once the meter is at or below 0.05, without restarting a clip still playing.
+			if (modeMeter.fillAmount <= .05f && !outOfSoul.isPlaying) {
 				outOfSoul.Play ();
 			}
 			soulCooldown -= Time.deltaTime;

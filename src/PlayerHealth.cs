@@ -11,6 +11,8 @@ public class PlayerHealth : MonoBehaviour {
 	public Image img2;
 	public Image img3;
 	public Image redFade;
+
+	public bool started;
 	
 	// Use this for initialization
 	void Start () {
@@ -44,8 +46,9 @@ public class PlayerHealth : MonoBehaviour {
 			break;
 		}
 
-		if (health <= 0) {
-			// Starts a new coroutine every frame while dead, restarting the fade each time.
+		if (health <= 0 && !started) {
+			// The started flag starts the fade and load once, not every frame while dead.
+			started = true;
 			StartCoroutine (Wait ());
 		}
 	}

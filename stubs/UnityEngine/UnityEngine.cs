@@ -277,16 +277,23 @@ public class MeshRenderer : Behaviour {
 public class AudioSource : Behaviour {
 	public float volume = 1;
 	public bool isPlaying;
+	public float time;
+	public AudioClip clip;
 
 	public void Play () {
 		isPlaying = true;
+		time = 0;
 	}
 
 	public static void PlayClipAtPoint (AudioClip clip, Vector3 position, float volume) {
 	}
 }
 
+/// <summary>
+/// Silent: only its length, after which the source that plays it stops.
+/// </summary>
 public class AudioClip : Object {
+	public float length;
 }
 
 public class StateMachineBehaviour {
@@ -335,6 +342,8 @@ public static class Engine {
 			Call (s, "Update");
 		foreach (var agent in Live<NavMeshAgent> ())
 			agent.transform.position = Vector3.MoveTowards (agent.transform.position, agent.destination, 3.5f * dt);
+		foreach (var source in Live<AudioSource> ().Where (s => s.isPlaying && s.clip != null))
+			source.isPlaying = (source.time += dt) < source.clip.length;
 
 		var colliders = Live<Collider> ();
 		var now = new HashSet<(Collider, Collider)> ();
