@@ -276,13 +276,16 @@ public class MeshRenderer : Behaviour {
 
 public class AudioSource : Behaviour {
 	public float volume = 1;
-	public bool isPlaying;
-	public float time;
 	public AudioClip clip;
+	float end = float.NegativeInfinity;
+
+	/// <summary>
+	/// Until the clip's length has played; with no clip, until the source is gone.
+	/// </summary>
+	public bool isPlaying => Engine.time < end;
 
 	public void Play () {
-		isPlaying = true;
-		time = 0;
+		end = Engine.time + (clip?.length ?? float.PositiveInfinity);
 	}
 
 	public static void PlayClipAtPoint (AudioClip clip, Vector3 position, float volume) {
@@ -342,8 +345,6 @@ public static class Engine {
 			Call (s, "Update");
 		foreach (var agent in Live<NavMeshAgent> ())
 			agent.transform.position = Vector3.MoveTowards (agent.transform.position, agent.destination, 3.5f * dt);
-		foreach (var source in Live<AudioSource> ().Where (s => s.isPlaying && s.clip != null))
-			source.isPlaying = (source.time += dt) < source.clip.length;
 
 		var colliders = Live<Collider> ();
 		var now = new HashSet<(Collider, Collider)> ();
