@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of ../shared/jobs.md, each on the example's own scenes.
+/// One test for each thing the game does, as the README lists them, each on the example's own scenes.
 /// </summary>
 public class JobTests {
 	public JobTests () {
